@@ -1,0 +1,6 @@
+public enum EncryptionMode
+{
+    PayloadEncryption,
+
+    DatagramEncryption = 10,
+}

@@ -1,0 +1,9 @@
+/// <summary>Options to define how Rigidbodies are synchronized by the PhotonRigidbodyView.</summary>
+public enum OnSerializeRigidBody
+{
+    OnlyVelocity,
+
+    OnlyAngularVelocity,
+
+    All,
+}

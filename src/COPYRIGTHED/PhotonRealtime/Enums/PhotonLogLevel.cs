@@ -1,0 +1,8 @@
+public enum PhotonLogLevel
+{
+    ErrorsOnly,
+
+    Informational,
+
+    Full
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LoadoutItemGroup : MonoBehaviour {
+
+	public Transform itemContainer;
+
+}
