@@ -47,7 +47,7 @@ public class PlayerSync : Photon.MonoBehaviour {
 
 		players.Add (_player, new PlayerValues ());
 
-		PlayerValues _playerVal = players [PhotonNetwork.player];
+		PlayerValues _playerVal = GetPlayerValues (PhotonNetwork.player);
 
 		for (int i = 0; i < _playerVal.values.Length; i++) {
 			SyncValue (PhotonNetwork.player, (byte)i, _playerVal.values [i]);

@@ -210,6 +210,7 @@ public class CloudSaver : MonoBehaviour
 						SaveData _saveGameData = SaveData.FromBytes(_data);
 						
 						Prefs.SetString(LoadoutList.player_name_key, _saveGameData.nickName);
+						PhotonNetwork.playerName = _saveGameData.nickName;
 						if (Prefs.GetInt(LoadoutList.xp_key) < _saveGameData.xp) {
 							Prefs.SetInt(LoadoutList.xp_key, _saveGameData.xp);
 						}

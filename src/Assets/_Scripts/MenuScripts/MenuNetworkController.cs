@@ -28,6 +28,7 @@ public class MenuNetworkController : Photon.MonoBehaviour
         if (!PhotonNetwork.connected)
         {
             inProgress = false;
+            PhotonNetwork.playerName = Prefs.GetString(LoadoutList.player_name_key);
             PhotonNetwork.ConnectUsingSettings(Application.version);
         }
     }

@@ -22,6 +22,7 @@ public class ProfileMenuController : MonoBehaviour
         if(string.IsNullOrEmpty(_name))
         {
             Prefs.SetString(LoadoutList.player_name_key, LoadoutList.player_name_default);
+            PhotonNetwork.playerName = LoadoutList.player_name_default;
         }
 
         // Data is updated
@@ -53,6 +54,7 @@ public class ProfileMenuController : MonoBehaviour
             return;
         
         Prefs.SetString(LoadoutList.player_name_key, _name);
+        PhotonNetwork.playerName = _name;
 
         CloudSaver.current.SaveGame();
 
@@ -70,7 +72,7 @@ public class ProfileMenuController : MonoBehaviour
 
         for (int i = 0; i < List.names_forbidden.Length; i++)
         {
-            if (_name.Contains(List.names_forbidden[i]))
+            if (_name.Contains(List.names_forbidden[i].Trim('^')))
             {
                 GameMessage.current.AddMsgToQueue("Name not allowed.", GameMessage.current.shortShowTime);
                 return false;

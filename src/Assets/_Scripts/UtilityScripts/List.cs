@@ -24,6 +24,14 @@ public class List
     public static string nw_player_key_player_timestamp = "joined_time";
     public static string nw_player_key_gemsused = "gems_used";
     public static string nw_player_key_chat_msg = "chat_msg";
+    public static string nw_player_key_hp = "hp";
+    public static string nw_player_key_hp_max = "hp_max";
+    public static string nw_player_key_score = "score";
+    public static string nw_player_key_dmg = "dmg";
+    public static string nw_player_key_deaths = "deaths";
+    public static string nw_player_key_kill_streak = "kill_streak";
+    public static string nw_player_key_kill_streak_max = "kill_streak_max";
+    public static string nw_player_key_kills = "kills";
 
     // Room Keys
     public static string nw_room_key_gamemode = "mode";

@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the game as the example does, with its own data folder; the engine is one per process.
+public abstract class GameTest
+{
+	protected string dataPath;
+
+	protected GameTest ()
+	{
+		Start(Directory.CreateTempSubdirectory("rocketshock").FullName);
+	}
+
+	// A new start of the game over the data folder _path (a later session when it already holds data)
+	protected void Start (string _path)
+	{
+		Host.Reset();
+		PhotonRemote.Reset();
+		SIS.Billing.AnswersPaid = false;
+		Inputs.Fire = Inputs.Jump = Inputs.Reload = false;
+		Inputs.Horizontal = Inputs.Vertical = Inputs.MouseX = Inputs.MouseY = 0;
+		dataPath = _path;
+		Host.DataPath = _path;
+		Program.Start();
+	}
+
+	// Runs example commands, returning what they printed
+	protected static string Do (params string[] _lines)
+	{
+		return string.Concat(_lines.Select(Commands.Run));
+	}
+
+	protected static string Show (string _component = null)
+	{
+		return Commands.Show(_component);
+	}
+
+	protected static T Get<T> () where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	// Quick play into a free-for-all match, perks locked in
+	protected static void JoinMatch ()
+	{
+		Assert.Equal("", Do("call MenuNetworkController.JoinFreeForAll", "wait 3", "call UIPerks.Ready"));
+	}
+
+	// ... and spawned, with the player given a moment to land
+	protected static GameObject Spawn ()
+	{
+		JoinMatch();
+		Do("call SpawnController.TrySpawn", "wait 4");
+		return Values.PlayerLocal.gameObject;
+	}
+}
