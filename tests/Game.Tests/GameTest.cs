@@ -7,13 +7,22 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts the game as the example does, with its own data folder; the engine is one per process.
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
 	protected string dataPath;
+	protected StringWriter log = new StringWriter(), output = new StringWriter();
 
 	protected GameTest ()
 	{
+		Console.SetError(log);
+		Console.SetOut(output);
 		Start(Directory.CreateTempSubdirectory("rocketshock").FullName);
+	}
+
+	// A script that threw during the test breaks its job, even though the frame went on as Unity's does
+	public void Dispose ()
+	{
+		Assert.DoesNotContain("Exception: ", log.ToString());
 	}
 
 	// A new start of the game over the data folder _path (a later session when it already holds data)
@@ -38,6 +47,14 @@ public abstract class GameTest
 	protected static string Show (string _component = null)
 	{
 		return Commands.Show(_component);
+	}
+
+	// Whether _text shows on the screen at some moment of the next _seconds
+	protected static bool Seen (string _text, float _seconds)
+	{
+		for (float t = 0; t < _seconds; t += 0.25f)
+			if (Do("wait 0.25") == "" && Show().Contains(_text)) return true;
+		return false;
 	}
 
 	protected static T Get<T> () where T : UnityEngine.Object
