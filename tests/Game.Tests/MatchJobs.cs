@@ -145,6 +145,7 @@ public class MatchJobs : GameTest
 		Assert.Equal(100, Value(PhotonNetwork.player, Syncer.damageIndex));
 		Assert.Equal(100 + List.nw_room_default_pointsforkill, Value(PhotonNetwork.player, Syncer.scoreIndex));
 		Assert.Equal(1, Value(PhotonNetwork.player, Syncer.streakMaxIndex));
+		Assert.Equal("+ Bob", Get<KillDamageFeed>().killText.text);
 
 		Do("remote spawn Bob 0 0 0", "remote hit Bob 30");
 		Assert.Equal(70, Values.HealthCurrent);
@@ -167,6 +168,7 @@ public class MatchJobs : GameTest
 		Assert.Contains("Free For All", hud);
 		Assert.Contains("text_timeleft: 4:", hud);
 		Assert.Contains("text_playername: Bob", hud);
+		Assert.Contains("hitText: " + List.ui_prefix_enemy_hit, hud);
 	}
 
 	[Fact]

@@ -214,6 +214,13 @@ public class MenuJobs : GameTest
 		Assert.False(DBManager.isPurchased("weapon_m202"));
 		Assert.Equal("weapon_m202dual", Prefs.GetString(LoadoutList.weapon_equipped_key));
 		Assert.Contains("weaponName: Smear Maker", Show("LoadoutUI"));
+
+		// A skin (Evil, 25), then the match loads the equipped weapon, its body and the skin
+		Do("call LoadoutUI.SelectCategory 1", "call LoadoutItemButton#1.SelectItem", "call LoadoutUIController.CloseLoadout");
+		Assert.Equal(5, Funds(LoadoutList.currency_coins_name));
+		PlayerCustomization player = Spawn().GetComponent<PlayerCustomization>();
+		Assert.StartsWith("weapon_m202dual", player.currentWeapon.name);
+		Assert.Equal("COLORS_PLAYER_1", player.currentBody.GetComponent<PlayerSkin>().playerMeshes[0].material.name);
 	}
 
 	[Fact]
@@ -234,11 +241,18 @@ public class MenuJobs : GameTest
 		Do("call MenuScreensController.OpenSettings", "call Settings.SetSensitivity 8", "call Settings.SetAimAssist 5", "wait 1");
 		Assert.Contains("Sensitivity: 8", Show("Settings"));
 		Assert.Contains("AimAssist: 100%", Show("Settings"));
-		Do("call Settings.ChangeTexture 1", "call Settings.ChangeTexture 1", "call Settings.ChangeMsaa -1", "wait 1");
+		Do("call Settings.ChangeTexture 1", "call Settings.ChangeTexture 1", "call Settings.ChangeMsaa -1", "call Settings.SetJoystickSize 1.25", "call Settings.ChangeJoystickStatic 1", "wait 1");
 		Assert.Contains("Textures: Ultra", Show("Settings"));
 		Assert.Contains("Antialiasing: Off", Show("Settings"));
 		Start(dataPath);
 		Assert.Equal(8, Prefs.GetInt(SettingsList.controls_sens_key));
 		Assert.Equal(SettingsList.video_texture_quality_max, Prefs.GetInt(SettingsList.video_texture_quality_key));
+
+		// In a match the joystick and the buttons follow them
+		Spawn();
+		ControlsSettings controls = Get<ControlsSettings>();
+		Assert.Equal(1.25f, controls.joystickBase.transform.localScale.x);
+		Assert.False(controls.joystick.SnapsToFinger);
+		Assert.Equal(SettingsList.button_size_default, controls.fireButton.sizeDelta);
 	}
 }
