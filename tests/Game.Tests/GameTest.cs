@@ -75,4 +75,13 @@ public abstract class GameTest : IDisposable
 		Do("call SpawnController.TrySpawn", "wait 4");
 		return Values.PlayerLocal.gameObject;
 	}
+
+	// Bob (or _nick) joins and spawns _distance in front of the local player, who aims at his middle
+	protected static GameObject BobInFront (float _distance, string _nick = "Bob")
+	{
+		Transform me = Values.PlayerLocal;
+		Vector3 at = me.position + me.forward * _distance;
+		Do("remote join " + _nick, "remote spawn " + _nick + " " + at.x + " " + at.y + " " + at.z);
+		return GameObject.FindGameObjectsWithTag("player").Last(p => p.transform != me);
+	}
 }

@@ -22,15 +22,6 @@ public class MatchJobs : GameTest
 		return PhotonNetwork.room.CustomProperties[_key];
 	}
 
-	// Bob spawns _distance in front of the local player, who aims at his middle
-	static GameObject BobInFront (float _distance)
-	{
-		Transform me = Values.PlayerLocal;
-		Vector3 at = me.position + me.forward * _distance;
-		Do("remote join Bob", "remote spawn Bob " + at.x + " " + at.y + " " + at.z);
-		return GameObject.FindGameObjectsWithTag("player").First(p => p.transform != me);
-	}
-
 	static PhotonPlayer Bob ()
 	{
 		return PhotonNetwork.playerList.First(p => p.NickName == "Bob");
@@ -218,8 +209,10 @@ public class MatchJobs : GameTest
 		Do("call LoadoutUIController.OpenStore", "wait 0.5");
 		Assert.True(Get<StoreScreenController>().storeParent.activeSelf);
 		Assert.False(Get<LoadoutUIController>().loadoutParent.activeSelf);
-		Do("call StoreScreenController.CloseStore", "call UIScreensController.OpenChat", "wait 0.5");
+		Do("call StoreScreenController.CloseStore", "wait 0.5");
 		Assert.False(Get<StoreScreenController>().storeParent.activeSelf);
+		Assert.True(Get<LoadoutUIController>().loadoutParent.activeSelf); // back to the loadout the store was opened from
+		Do("call LoadoutUIController.CloseLoadout", "call UIScreensController.OpenChat", "wait 0.5");
 		Assert.True(Get<UIChat>().gameObject.activeInHierarchy);
 		float x = Get<UIPauseMenu>().menu.localPosition.x;
 		Do("call UIPauseMenu.ToggleOpen", "wait 1");

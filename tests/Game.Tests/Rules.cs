@@ -12,13 +12,6 @@ public class Rules : GameTest
 		return PlayerSync.current.GetPlayerValue(PhotonNetwork.playerList.First(p => p.NickName == _nick), Syncer.healthIndex);
 	}
 
-	static void BobInFront (float _distance)
-	{
-		Transform me = Values.PlayerLocal;
-		Vector3 at = me.position + me.forward * _distance;
-		Do("remote join Bob", "remote spawn Bob " + at.x + " " + at.y + " " + at.z);
-	}
-
 	[Fact]
 	public void ExplosionsHurtTheShooterLessAndSpareTeammates ()
 	{
@@ -30,10 +23,13 @@ public class Rules : GameTest
 
 		Start(dataPath);
 		Do("call MenuNetworkController.JoinTeamDeathmatch", "wait 3", "call UIPerks.Ready", "call SpawnController.TrySpawn", "wait 4");
+		int team = (int)PhotonNetwork.player.CustomProperties[List.nw_player_key_team];
 		BobInFront(8);
-		Do("remote prop Bob team " + PhotonNetwork.player.CustomProperties[List.nw_player_key_team]);
-		Do("input Fire true", "wait 2", "input Fire false", "wait 1");
+		BobInFront(9.4f, "Carl"); // an enemy just behind the teammate
+		Do("remote prop Bob team " + team, "remote prop Carl team " + (3 - team));
+		Do("input Fire true", "wait 0.1", "input Fire false", "wait 1");
 		Assert.Equal(100, Health("Bob"));
+		Assert.True(Health("Carl") < 100);
 	}
 
 	[Fact]

@@ -58,6 +58,7 @@ public class ProjectileCollision : MonoBehaviour {
 			RaycastHit[] hitInfos = Physics.SphereCastAll(t.position, explosionRadius, t.forward, 0, explosionMask);
 			
 			for (int i = 0; i < hitInfos.Length; i++) {
+				doDamage = true;
 				float distance = Vector3.Distance(t.position, hitInfos[i].transform.position + playerMiddle);
 				if (!HitBlocked(distance, hitInfos[i])) {
 					distance = Mathf.Clamp(distance, 1, float.PositiveInfinity);

@@ -226,7 +226,9 @@ public class UIScreensController : MonoBehaviour
     {
         if (_open)
         {
+            bool _loadoutWasOpen = loadoutIsOpen;
             Events.EventToggleLoadout(false);
+            loadoutIsOpen = _loadoutWasOpen;
             DisableCanvasGroup(waiting);
             DisableCanvasGroup(gameInfo);
             background.alpha = 1;
