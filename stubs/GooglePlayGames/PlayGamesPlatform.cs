@@ -1,5 +1,6 @@
-// Stand-in for Google Play Games sign-in (no Google account here): sign-in always succeeds.
+// Stand-in for Google Play Games sign-in (no Google account here): sign-in always succeeds, answering on the next frame.
 using System;
+using UnityEngine;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 
@@ -18,8 +19,10 @@ namespace GooglePlayGames
 
 		public void Authenticate(Action<bool> callback)
 		{
-			signedIn = true;
-			callback(true);
+			Host.later.Add(() => {
+				signedIn = true;
+				callback(true);
+			});
 		}
 
 		public void SignOut() { signedIn = false; }

@@ -42,7 +42,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 		public TimeSpan TotalTimePlayed { get; set; }
 	}
 
-	// One copy of each game exists, so there is never a conflict to resolve. Answers come at once.
+	// One copy of each game exists, so there is never a conflict to resolve. Each answer comes on the next frame, as a network service's would.
 	class SavedGameClient : ISavedGameClient
 	{
 		static string PathOf(string filename) { return Path.Combine(Application.persistentDataPath, "SavedGames", filename); }
@@ -58,27 +58,33 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
 		public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
 		{
-			SavedGameRequestStatus s = Check(filename);
-			callback(s, s != SavedGameRequestStatus.Success ? null : new SavedGameMetadata { Filename = filename, TotalTimePlayed = TimeSpan.FromTicks(BitConverter.ToInt64(Load(filename))) });
+			Host.later.Add(() => {
+				SavedGameRequestStatus s = Check(filename);
+				callback(s, s != SavedGameRequestStatus.Success ? null : new SavedGameMetadata { Filename = filename, TotalTimePlayed = TimeSpan.FromTicks(BitConverter.ToInt64(Load(filename))) });
+			});
 		}
 
 		public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
 		{
-			SavedGameRequestStatus s = Check(metadata.Filename);
-			completedCallback(s, s != SavedGameRequestStatus.Success ? null : Load(metadata.Filename)[8..]);
+			Host.later.Add(() => {
+				SavedGameRequestStatus s = Check(metadata.Filename);
+				completedCallback(s, s != SavedGameRequestStatus.Success ? null : Load(metadata.Filename)[8..]);
+			});
 		}
 
 		public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
 		{
-			SavedGameRequestStatus s = Check(metadata.Filename);
-			if (s != SavedGameRequestStatus.Success) {
-				callback(s, null);
-				return;
-			}
-			SavedGameMetadata saved = new SavedGameMetadata { Filename = metadata.Filename, TotalTimePlayed = updateForMetadata.UpdatedPlayedTime ?? metadata.TotalTimePlayed };
-			Directory.CreateDirectory(PathOf(""));
-			File.WriteAllBytes(PathOf(saved.Filename), [.. BitConverter.GetBytes(saved.TotalTimePlayed.Ticks), .. updatedBinaryData]);
-			callback(s, saved);
+			Host.later.Add(() => {
+				SavedGameRequestStatus s = Check(metadata.Filename);
+				if (s != SavedGameRequestStatus.Success) {
+					callback(s, null);
+					return;
+				}
+				SavedGameMetadata saved = new SavedGameMetadata { Filename = metadata.Filename, TotalTimePlayed = updateForMetadata.UpdatedPlayedTime ?? metadata.TotalTimePlayed };
+				Directory.CreateDirectory(PathOf(""));
+				File.WriteAllBytes(PathOf(saved.Filename), [.. BitConverter.GetBytes(saved.TotalTimePlayed.Ticks), .. updatedBinaryData]);
+				callback(s, saved);
+			});
 		}
 	}
 }

@@ -14,6 +14,7 @@ namespace UnityEngine {
 		internal static List<(MonoBehaviour b, string name, float time)> invokes = new List<(MonoBehaviour, string, float)>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<(Object o, float time)> doomed = new List<(Object, float)>();
+		internal static List<Action> later = new List<Action>(); // a service's answers, each run at the start of the next frame
 		internal static int defer, frameCount, scene, pendingScene = -1;
 		internal static bool assetMode, inFrame;
 		static float fixedAcc;
@@ -87,6 +88,9 @@ namespace UnityEngine {
 			frameCount++;
 			Time.deltaTime = FrameStep * Time.timeScale;
 			Time.time += Time.deltaTime;
+			var answers = later.ToArray();
+			later.Clear();
+			foreach (var a in answers) try { a(); } catch (Exception x) { Debug.LogException(x); }
 			StartPass();
 			fixedAcc += Time.deltaTime;
 			for (int n = 0; fixedAcc >= Time.fixedDeltaTime && n < 20; n++) {
@@ -120,7 +124,7 @@ namespace UnityEngine {
 		public static void Reset () {
 			foreach (var go in objects.ToArray()) go.Kill();
 			Clean();
-			invokes.Clear(); coroutines.Clear(); doomed.Clear(); Touches.Clear();
+			invokes.Clear(); coroutines.Clear(); doomed.Clear(); later.Clear(); Touches.Clear();
 			pendingScene = -1;
 			Time.time = Time.deltaTime = 0; Time.timeScale = 1; fixedAcc = 0;
 			Random.rng = new System.Random(0);

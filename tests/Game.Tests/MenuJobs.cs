@@ -89,7 +89,7 @@ public class MenuJobs : GameTest
 		Assert.Contains("Signed Out", Show("MainMenuController"));
 		Start(dataPath);
 		Assert.Contains("Signed Out", Show("MainMenuController"));
-		Do("call MainMenuController.ChangeSignInStatus");
+		Do("call MainMenuController.ChangeSignInStatus", "wait 0.1");
 		Assert.Contains("Signed In", Show("MainMenuController"));
 	}
 
@@ -100,10 +100,11 @@ public class MenuJobs : GameTest
 		DBManager.SetFunds(LoadoutList.currency_gems_name, 50);
 		DBManager.SetFunds(LoadoutList.currency_coins_name, 70);
 		IAPManager.PurchaseProduct("weapon_m202dual");
-		Do("type ProfileMenuController.nameInputField Bob");
-		// This device loses its data, then earns more coins than the cloud holds
+		Do("type ProfileMenuController.nameInputField Bob", "wait 1");
+		// A reinstall: this device loses its data and earns more coins than the cloud holds, then the game starts again
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetInt("SIS_funds_coins", 500);
+		Start(dataPath);
 		Do("call ProfileMenuController.SyncFromCloud");
 		Assert.True(Seen("Your data from the cloud was restored.", 10));
 		Assert.Equal(5000, Prefs.GetInt(LoadoutList.xp_key));
