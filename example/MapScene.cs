@@ -82,7 +82,7 @@ public static class MapScene
 		summary.sequenceDelay = 0.3f;
 		summary.scaleSpeed = summary.moveSpeed = 10;
 
-		Wire.Fill(screens.gameInfo.gameObject.AddComponent<MatchInfo>());
+		Into(ui.AddComponent<MatchInfo>(), screens.gameInfo.transform); // stays active to see the next match start
 		UIPauseMenu pause = Wire.Fill(Wire.Make<UIPauseMenu>("PauseMenu", screens.gameInfo.transform));
 		pause.menu.localPosition = new Vector3(-600, 0, 0);
 		pause.menuMoveSpeed = pause.menuIconRotationSpeed = 10;

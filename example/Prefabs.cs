@@ -91,9 +91,10 @@ public static class Prefabs
 		effects.offsetYAmount = 2;
 		effects.offsetXClamp = effects.offsetYClamp = 20;
 		effects.offsetXSpeed = effects.offsetYSpeed = 0.1f;
-		ControlsSettings controls = Wire.Make<ControlsSettings>("Controls", _go.transform);
-		ui.objectsToHide = new[] { controls.gameObject };
-		Wire.Fill(controls);
+		// Options hide the controls themselves; the object holding ControlsSettings stays active to take their changes
+		ControlsSettings controls = Wire.Fill(Wire.Make<ControlsSettings>("Controls", _go.transform));
+		ui.objectsToHide = new[] { controls.joystick.gameObject, controls.joystickBase, controls.joystickStick,
+			controls.fireButton.gameObject, controls.jumpButton.gameObject, controls.reloadButton.gameObject };
 		MapScene.Into(ui, effects.hudMove);
 		MapScene.Into(_go.GetComponent<Hitmarker>(), effects.hudMove);
 		MapScene.Into(_go.GetComponent<KillDamageFeed>(), effects.hudMove);

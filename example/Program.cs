@@ -1,7 +1,6 @@
 // The start: does what Unity does for the game (registers the scenes and prefabs, loads the menu, runs frames)
 // and reads the player's commands from standard input, one a line.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -43,8 +42,6 @@ public static class Program
 // The player's hands and eyes: each command does what a button, a field or the screen does, and returns what it printed
 public static class Commands
 {
-	static readonly Dictionary<string, PhotonPlayer> remotes = new Dictionary<string, PhotonPlayer>();
-
 	public static string Run (string _line)
 	{
 		string[] words = _line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -53,7 +50,7 @@ public static class Commands
 			switch (words[0]) {
 			case "call": return Call(words[1], words.Skip(2).ToArray());
 			case "type": return Type(words[1], string.Join(" ", words.Skip(2)));
-			case "input": return Input(words[1], words[2]);
+			case "input": return Input(words[1], string.Join(" ", words.Skip(2)));
 			case "wait": Host.Run(Number(words[1])); return "";
 			case "show": return Show(words.Length > 1 ? words[1] : null);
 			case "remote": return Remote(words.Skip(1).ToArray());
@@ -91,6 +88,12 @@ public static class Commands
 
 	static string Input (string _name, string _value)
 	{
+		if (_name == "Touch") { // one finger on the screen at x y, or lifted (off)
+			string[] xy = _value.Split(' ');
+			Host.Touches.Clear();
+			if (xy[0] != "off") Host.Touches.Add(new Touch { position = new Vector2(Number(xy[0]), Number(xy[1])) });
+			return "";
+		}
 		FieldInfo field = typeof(Inputs).GetField(_name);
 		field.SetValue(null, Convert(_value, field.FieldType));
 		return "";
@@ -122,14 +125,13 @@ public static class Commands
 			PhotonRemote.HostRoom(_args[1], props, _args.Length > 5 ? int.Parse(_args[5]) : 8, _args.Length > 4 ? int.Parse(_args[4]) : 1);
 			return "";
 		case "join": // join nick: another player enters this room
-			remotes[_args[1]] = PhotonRemote.Join(_args[1]);
+			PhotonRemote.Join(_args[1]);
 			return "";
 		case "leave":
-			PhotonRemote.Leave(remotes[_args[1]]);
-			remotes.Remove(_args[1]);
+			PhotonRemote.Leave(Other(_args[1]));
 			return "";
 		case "spawn": // spawn nick x y z: that player's player appears there, and its health syncs when its spawn is done
-			PhotonPlayer player = remotes[_args[1]];
+			PhotonPlayer player = Other(_args[1]);
 			foreach (GameObject old in GameObject.FindGameObjectsWithTag("player").Where(p => p.GetComponent<PhotonView>().owner == player))
 				UnityEngine.Object.DestroyImmediate(old); // as its SpawnController does before spawning again
 			GameObject go = PhotonRemote.Spawn(player, "player", Vector(_args, 2), Quaternion.identity);
@@ -140,14 +142,14 @@ public static class Commands
 			Sync(player, Syncer.healthIndex, health.maxHpStandard);
 			return "";
 		case "move": // move nick x y z [yaw]: that player's next position update
-			PhotonView view = Player(remotes[_args[1]]).GetComponent<PhotonView>();
+			PhotonView view = Player(Other(_args[1])).GetComponent<PhotonView>();
 			PhotonRemote.Serialize(view, Vector(_args, 2), (short)(_args.Length > 5 ? Number(_args[5]) : 0), (short)0);
 			return "";
 		case "prop": // prop nick key value: that player sets one of its properties
-			remotes[_args[1]].SetCustomProperties(new Hashtable { { _args[2], int.Parse(_args[3]) } });
+			Other(_args[1]).SetCustomProperties(new Hashtable { { _args[2], int.Parse(_args[3]) } });
 			return "";
 		case "hit": // hit nick damage: that player damages the local player, as its PlayerHealthFast.ModifyHealth does
-			PhotonPlayer attacker = remotes[_args[1]];
+			PhotonPlayer attacker = Other(_args[1]);
 			PhotonView target = Values.PlayerLocal.GetComponent<PhotonView>();
 			PlayerValues values = PlayerSync.current.GetPlayerValues(PhotonNetwork.player);
 			int damage = int.Parse(_args[2]);
@@ -161,6 +163,12 @@ public static class Commands
 	static void Sync (PhotonPlayer _player, int _index, int _value)
 	{
 		PhotonRemote.RPC(_player, PlayerSync.current.photonView, "SV", _player, (byte)_index, _value);
+	}
+
+	// another player in the local room by nick: one that joined, or one of a hosted room's (Player1, Player2, ...)
+	static PhotonPlayer Other (string _nick)
+	{
+		return PhotonNetwork.playerList.FirstOrDefault(p => p != PhotonNetwork.player && p.NickName == _nick) ?? throw new Exception("no other player " + _nick + " in the room");
 	}
 
 	static GameObject Player (PhotonPlayer _owner)

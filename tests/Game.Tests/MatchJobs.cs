@@ -57,13 +57,14 @@ public class MatchJobs : GameTest
 	[Fact]
 	public void TeamsAreCheckedAgainWhenTheMasterChanges ()
 	{
-		Do("remote room Hosted 1 2", "wait 1", "call MenuNetworkController.JoinSpecificRoom Hosted", "wait 3");
+		Do("remote room Tokyo 0 2", "wait 1", "call MenuNetworkController.JoinFreeForAll", "wait 3");
 		Assert.False(PhotonNetwork.isMasterClient);
 		Assert.Null(PhotonNetwork.player.CustomProperties[List.nw_player_key_team]);
-		PhotonRemote.Leave(PhotonNetwork.playerList.First(p => p != PhotonNetwork.player));
-		Do("wait 1");
+		Do("remote leave Player1", "wait 1");
 		Assert.True(PhotonNetwork.isMasterClient);
 		Assert.NotNull(PhotonNetwork.player.CustomProperties[List.nw_player_key_team]);
+		Do("wait 3"); // the new master runs the clock
+		Assert.True((int)Room(List.nw_room_key_game_time) < List.nw_room_default_gametime - 2);
 	}
 
 	[Fact]
@@ -196,6 +197,8 @@ public class MatchJobs : GameTest
 		Assert.Equal(List.game_status_running, Room(List.nw_room_key_game_status));
 		Assert.InRange((int)Room(List.nw_room_key_game_time), List.nw_room_default_gametime - 3, List.nw_room_default_gametime);
 		Assert.Equal(0, Value(PhotonNetwork.player, Syncer.killsIndex));
+		Do("call UIPerks.Ready", "wait 2");
+		Assert.Contains("text_timeleft: 4:", Show("MatchInfo"));
 	}
 
 	[Fact]

@@ -200,6 +200,9 @@ public class MenuJobs : GameTest
 	{
 		DBManager.SetFunds(LoadoutList.currency_coins_name, 100);
 		Do("call MenuScreensController.OpenLoadout", "wait 1");
+		// A finger dragged over the preview turns it
+		Do("input Touch 100 500", "call LoadoutView.DragBegin", "input Touch 300 500", "call LoadoutView.DragEvent", "input Touch off");
+		Assert.NotEqual(0, Get<LoadoutParent>().loadoutParent.localEulerAngles.y, 1);
 		Assert.Equal("weapon_pharah", Prefs.GetString(LoadoutList.weapon_equipped_key));
 		Do("call LoadoutItemButton#3.SelectItem", "wait 1");
 		Assert.Equal(30, Funds(LoadoutList.currency_coins_name));
@@ -242,9 +245,9 @@ public class MenuJobs : GameTest
 		Do("call MenuScreensController.OpenSettings", "call Settings.SetSensitivity 8", "call Settings.SetAimAssist 5", "wait 1");
 		Assert.Contains("Sensitivity: 8", Show("Settings"));
 		Assert.Contains("AimAssist: 100%", Show("Settings"));
-		Do("call Settings.ChangeTexture 1", "call Settings.ChangeTexture 1", "call Settings.ChangeMsaa -1", "call Settings.SetJoystickSize 1.25", "call Settings.ChangeJoystickStatic 1", "wait 1");
+		Do("call Settings.ChangeTexture 1", "call Settings.ChangeTexture 1", "call Settings.ChangeAnisotropicFiltering -2", "call Settings.SetJoystickSize 1.25", "call Settings.ChangeJoystickStatic 1", "wait 1");
 		Assert.Contains("Textures: Ultra", Show("Settings"));
-		Assert.Contains("Antialiasing: Off", Show("Settings"));
+		Assert.Contains("AnisotropicFiltering: Off", Show("Settings"));
 		Start(dataPath);
 		Assert.Equal(8, Prefs.GetInt(SettingsList.controls_sens_key));
 		Assert.Equal(SettingsList.video_texture_quality_max, Prefs.GetInt(SettingsList.video_texture_quality_key));
@@ -255,5 +258,7 @@ public class MenuJobs : GameTest
 		Assert.Equal(1.25f, controls.joystickBase.transform.localScale.x);
 		Assert.False(controls.joystick.SnapsToFinger);
 		Assert.Equal(SettingsList.button_size_default, controls.fireButton.sizeDelta);
+		Do("call UIScreensController.ShowOptions", "call Settings.SetJoystickSize 0.8", "call SettingsUIController.Close", "wait 0.5");
+		Assert.Equal(0.8f, controls.joystickBase.transform.localScale.x);
 	}
 }
