@@ -83,7 +83,6 @@ public static class PhotonNetwork {
 		if (connected) return false;
 		connected = true;
 		Enqueue("OnConnectedToPhoton");
-		Enqueue("OnJoinedLobby");
 		Enqueue("OnReceivedRoomListUpdate");
 		return true;
 	}
@@ -94,12 +93,11 @@ public static class PhotonNetwork {
 		return false;
 	}
 
-	static void Enter (Room r, bool created) {
+	static void Enter (Room r) {
 		player.ID = ++r.lastActor;
 		r.players.Add(player);
 		r.master ??= player;
 		room = r;
-		if (created) Enqueue("OnCreatedRoom");
 		Enqueue("OnJoinedRoom");
 	}
 
@@ -111,28 +109,26 @@ public static class PhotonNetwork {
 		Room r = rooms.FirstOrDefault(x => !x.Full && (expectedMaxPlayers == 0 || x.MaxPlayers == expectedMaxPlayers)
 			&& (expectedCustomRoomProperties == null || expectedCustomRoomProperties.All(e => Equals(x.Listed().CustomProperties[e.Key], e.Value))));
 		if (r == null) Fail("OnPhotonRandomJoinFailed", 32760, "No match found");
-		else Enter(r, false);
+		else Enter(r);
 		return true;
 	}
 
 	public static bool JoinRoom (string roomName) {
 		if (!InLobby("JoinRoom")) return false;
 		Room r = rooms.Find(x => x.Name == roomName);
-		if (r == null) Fail("OnPhotonJoinRoomFailed", 32758, "Game does not exist");
-		else if (r.Full) Fail("OnPhotonJoinRoomFailed", 32765, "Game full");
-		else Enter(r, false);
+		if (r != null && !r.Full) Enter(r);
 		return true;
 	}
 
 	public static bool CreateRoom (string roomName, RoomOptions roomOptions, TypedLobby typedLobby) {
 		if (!InLobby("CreateRoom")) return false;
 		roomName ??= System.Guid.NewGuid().ToString();
-		if (rooms.Exists(x => x.Name == roomName)) { Fail("OnPhotonCreateRoomFailed", 32766, "A game with the specified id already exist."); return true; }
+		if (rooms.Exists(x => x.Name == roomName)) return true;
 		roomOptions ??= new RoomOptions();
 		var r = new Room { Name = roomName, MaxPlayers = roomOptions.MaxPlayers, lobbyKeys = roomOptions.CustomRoomPropertiesForLobby ?? new string[0] };
 		if (roomOptions.CustomRoomProperties != null) Merge(r.CustomProperties, roomOptions.CustomRoomProperties);
 		rooms.Add(r);
-		Enter(r, true);
+		Enter(r);
 		return true;
 	}
 
@@ -140,23 +136,22 @@ public static class PhotonNetwork {
 
 	public static void LoadLevel (int levelNumber) => SceneManager.LoadScene(levelNumber);
 
-	public static GameObject Instantiate (string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data = null) => Spawn(player, prefabName, position, rotation, data);
+	public static GameObject Instantiate (string prefabName, Vector3 position, Quaternion rotation, byte group) => Spawn(player, prefabName, position, rotation);
 
 	// the prefab's views carry the new ids and owner into the clone (its Awake already sees them), then are cleared
-	internal static GameObject Spawn (PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation, object[] data) {
+	internal static GameObject Spawn (PhotonPlayer owner, string prefabName, Vector3 position, Quaternion rotation) {
 		var prefab = Resources.Load<GameObject>(prefabName);
 		if (prefab == null) { Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder."); return null; }
 		var views = prefab.GetComponentsInChildren<PhotonView>(true);
-		foreach (var v in views) { v.viewID = ++lastViewId; v.ownerId = owner.ID; v.instantiationData = data; }
+		foreach (var v in views) { v.viewID = ++lastViewId; v.ownerId = owner.ID; }
 		var go = Object.Instantiate(prefab, position, rotation);
-		foreach (var v in views) { v.viewID = v.ownerId = 0; v.instantiationData = null; }
+		foreach (var v in views) { v.viewID = v.ownerId = 0; }
 		instantiated.RemoveAll(o => o.go == null);
 		instantiated.Add((go, owner));
 		return go;
 	}
 
 	public static void Destroy (GameObject targetGo) => Object.Destroy(targetGo);
-	public static void Destroy (PhotonView targetView) => Object.Destroy(targetView.gameObject);
 }
 
 // the hidden DontDestroyOnLoad object that delivers the callbacks and runs the serialize ticks, as PUN's PhotonHandler

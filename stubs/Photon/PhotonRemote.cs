@@ -50,15 +50,13 @@ public static class PhotonRemote {
 		PhotonNetwork.Enqueue("OnPhotonPlayerDisconnected", player);
 	}
 
-	public static GameObject Spawn (PhotonPlayer owner, string prefabName, Vector3 pos, Quaternion rot) => PhotonNetwork.Spawn(owner, prefabName, pos, rot, null);
+	public static GameObject Spawn (PhotonPlayer owner, string prefabName, Vector3 pos, Quaternion rot) => PhotonNetwork.Spawn(owner, prefabName, pos, rot);
 
 	// that player's next update of the view, read by its observers at the next serialize tick
 	public static void Serialize (PhotonView view, params object[] values) => view.pending = values;
 
 	// that player calls an RPC: it runs here at once
-	public static void RPC (PhotonPlayer sender, PhotonView view, string method, params object[] args) => view.Execute(method, args, sender);
-
-	public static object[] LastSerialized (PhotonView view) => view.lastSent;
+	public static void RPC (PhotonPlayer sender, PhotonView view, string method, params object[] args) => view.Execute(method, args);
 
 	// for tests: disconnected, no rooms, players, callbacks, records or view ids
 	public static void Reset () {

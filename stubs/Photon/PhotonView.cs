@@ -11,7 +11,7 @@ namespace Photon {
 	}
 }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All }
 
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
@@ -19,9 +19,7 @@ public class PunRPC : Attribute { }
 public class PhotonView : UnityEngine.MonoBehaviour {
 	public int viewID;
 	public int ownerId;   // the actor number of the player who instantiated it; 0 for a view placed in the scene
-	public object[] instantiationData;
-	public List<Component> ObservedComponents;
-	internal object[] pending, lastSent;
+	internal object[] pending;
 
 	// a scene view (or one whose owner is gone) belongs to the master client
 	public PhotonPlayer owner => PhotonPlayer.Find(ownerId);
@@ -29,11 +27,10 @@ public class PhotonView : UnityEngine.MonoBehaviour {
 
 	void Awake () => PhotonNetwork.Handler();
 
-	// All* run here at once (the sender included); all but MasterClient-when-master go to the others (PhotonRemote.Sent)
+	// All runs here at once (the sender included) and goes to the others (PhotonRemote.Sent)
 	public void RPC (string methodName, PhotonTargets target, params object[] parameters) {
-		bool master = target == PhotonTargets.MasterClient;
-		if (!master || !PhotonNetwork.isMasterClient) PhotonRemote.Sent.Add((this, methodName, parameters, target));
-		if (master ? PhotonNetwork.isMasterClient : target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered) Execute(methodName, parameters, PhotonNetwork.player);
+		PhotonRemote.Sent.Add((this, methodName, parameters, target));
+		Execute(methodName, parameters);
 	}
 
 	const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -46,36 +43,31 @@ public class PhotonView : UnityEngine.MonoBehaviour {
 		try { m.Invoke(target, args); } catch (Exception x) { Debug.LogException(x is TargetInvocationException t ? t.InnerException : x); }
 	}
 
-	// the [PunRPC] method of that name on each behaviour of this object; a trailing PhotonMessageInfo gets the sender
-	internal void Execute (string name, object[] args, PhotonPlayer sender) {
+	// the [PunRPC] method of that name on each behaviour of this object
+	internal void Execute (string name, object[] args) {
 		args ??= new object[0];
-		object[] withInfo = args.Append(new PhotonMessageInfo(sender, this)).ToArray();
 		bool found = false;
 		foreach (var b in GetComponents<UnityEngine.MonoBehaviour>()) {
 			foreach (var m in Methods(b.GetType(), name)) {
-				var p = m.GetParameters();
-				if (!m.IsDefined(typeof(PunRPC)) || p.Length != args.Length && (p.Length != withInfo.Length || p[^1].ParameterType != typeof(PhotonMessageInfo))) continue;
+				if (!m.IsDefined(typeof(PunRPC)) || m.GetParameters().Length != args.Length) continue;
 				found = true;
-				Call(b, m, p.Length == args.Length ? args : withInfo);
+				Call(b, m, args);
 				break;
 			}
 		}
 		if (!found) Debug.LogError("PhotonView with ID " + viewID + " has no method \"" + name + "\" marked with the [PunRPC] attribute that takes " + args.Length + " parameters.");
 	}
 
-	// one serialize tick: written when mine (kept as the last update sent), read when another player's update waits
+	// one serialize tick: written when mine, read when another player's update waits
 	internal void Serialize () {
 		bool mine = isMine;
 		if (!mine && pending == null) return;
 		var stream = new PhotonStream(mine, pending);
 		pending = null;
-		var info = new PhotonMessageInfo(mine ? PhotonNetwork.player : owner ?? PhotonNetwork.masterClient, this);
-		var observers = ObservedComponents != null && ObservedComponents.Count > 0 ? ObservedComponents : GetComponents<Component>().ToList();
-		foreach (var c in observers) {
+		foreach (var c in GetComponents<Component>()) {
 			var m = c == null ? null : Methods(c.GetType(), "OnPhotonSerializeView").FirstOrDefault(x => x.GetParameters().Length == 2);
-			if (m != null) Call(c, m, new object[] { stream, info });
+			if (m != null) Call(c, m, new object[] { stream, new PhotonMessageInfo() });
 		}
-		if (mine && stream.data.Count > 0) lastSent = stream.data.ToArray();
 	}
 }
 
@@ -99,9 +91,4 @@ public class PhotonStream {
 	}
 }
 
-public struct PhotonMessageInfo {
-	public readonly PhotonPlayer sender;
-	public readonly PhotonView photonView;
-	public readonly double timestamp;
-	internal PhotonMessageInfo (PhotonPlayer sender, PhotonView view) { this.sender = sender; photonView = view; timestamp = Time.time; }
-}
+public struct PhotonMessageInfo { }

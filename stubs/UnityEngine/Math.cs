@@ -37,7 +37,6 @@ namespace UnityEngine {
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 right => new Vector3(1, 0, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
-		public static Vector3 back => new Vector3(0, 0, -1);
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
@@ -148,13 +147,9 @@ namespace UnityEngine {
 		public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Abs (float v) => Math.Abs(v);
 		public static int Abs (int v) => Math.Abs(v);
-		public static float Min (float a, float b) => a < b ? a : b;
-		public static int Min (int a, int b) => a < b ? a : b;
 		public static float Max (float a, float b) => a > b ? a : b;
 		public static int Max (int a, int b) => a > b ? a : b;
-		public static float Round (float v) => (float)Math.Round(v);
 		public static int RoundToInt (float v) => (int)Math.Round(v);
-		public static int FloorToInt (float v) => (int)Math.Floor(v);
 		public static float Sin (float v) => (float)Math.Sin(v);
 		public static float Sqrt (float v) => (float)Math.Sqrt(v);
 		public static float SmoothDamp (float current, float target, ref float velocity, float smoothTime) => SmoothDamp(current, target, ref velocity, smoothTime, Infinity, Time.deltaTime);

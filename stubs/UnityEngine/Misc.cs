@@ -21,7 +21,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log (object message) => Console.Error.WriteLine(message);
-		public static void LogWarning (object message) => Console.Error.WriteLine("Warning: " + message);
 		public static void LogError (object message) => Console.Error.WriteLine("Error: " + message);
 		public static void LogException (Exception exception) => Console.Error.WriteLine("Exception: " + exception);
 	}
@@ -38,15 +37,11 @@ namespace UnityEngine {
 		public static int height => 1080;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch {
-		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public TouchPhase phase;
+		public Vector2 position;
 	}
 
 	public static class Input {
-		public static int touchCount => Host.Touches.Count;
 		public static Touch GetTouch (int index) => Host.Touches[index];
 	}
 
@@ -79,7 +74,6 @@ namespace UnityEngine {
 		public static void SetFloat (string key, float value) => Set(key, value);
 		public static void SetString (string key, string value) => Set(key, value ?? "");
 		public static bool HasKey (string key) => D.ContainsKey(key);
-		public static void DeleteKey (string key) { if (D.Remove(key)) Save(); }
 		public static void DeleteAll () { D.Clear(); Save(); }
 	}
 
@@ -105,10 +99,8 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1;
 		public bool isPlaying { get; private set; }
 		public void Play () => isPlaying = clip != null;
-		public void Stop () => isPlaying = false;
 		public void PlayOneShot (AudioClip clip, float volumeScale = 1) { }
 	}
 

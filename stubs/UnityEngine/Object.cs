@@ -18,12 +18,10 @@ namespace UnityEngine {
 		public override int GetHashCode () => base.GetHashCode();
 		public override string ToString () => name + " (" + GetType().Name + ")";
 
-		public static T Instantiate<T> (T original) where T : Object => Clone(original, null, false, null, null);
-		public static T Instantiate<T> (T original, Transform parent) where T : Object => Clone(original, parent, false, null, null);
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, null, true, position, rotation);
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Clone(original, parent, true, position, rotation);
+		public static T Instantiate<T> (T original) where T : Object => Clone(original, null, null);
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, position, rotation);
 
-		static T Clone<T> (T original, Transform parent, bool world, Vector3? pos, Quaternion? rot) where T : Object {
+		static T Clone<T> (T original, Vector3? pos, Quaternion? rot) where T : Object {
 			if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null) return original;   // assets (materials, clips, ...) are shared, not copied
@@ -33,9 +31,8 @@ namespace UnityEngine {
 			try {
 				copy = Copy(src, map);
 				copy.name = src.name + "(Clone)";
-				copy.transform.SetParent(parent, world);
-				if (pos == null && parent == null) { pos = src.transform.position; rot = src.transform.rotation; copy.transform.localScale = src.transform.lossyScale; }
-				if (pos != null) { copy.transform.position = pos.Value; copy.transform.rotation = rot.Value; }
+				if (pos == null) { pos = src.transform.position; rot = src.transform.rotation; copy.transform.localScale = src.transform.lossyScale; }
+				copy.transform.position = pos.Value; copy.transform.rotation = rot.Value;
 				foreach (var pair in map) if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
 			} finally { Host.defer--; }
 			Host.Activate(copy);
@@ -138,7 +135,6 @@ namespace UnityEngine {
 		public T GetComponentInChildren<T> (bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T> () => gameObject.GetComponentInParent<T>();
-		public void SendMessage (string method, object value = null) => gameObject.SendMessage(method, value);
 	}
 
 	public class Behaviour : Component {
@@ -151,7 +147,6 @@ namespace UnityEngine {
 				if (this is MonoBehaviour b && !destroyed) { if (value) Host.Wake(b); else Host.Sleep(b); }
 			}
 		}
-		public bool isActiveAndEnabled => isOn && !destroyed && gameObject.activeInHierarchy;
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

@@ -5,7 +5,6 @@ using System.Linq;
 
 namespace UnityEngine {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
 	public class Collider : Component {
@@ -30,17 +29,14 @@ namespace UnityEngine {
 	}
 
 	public struct RaycastHit {
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 point;
 		public Collider collider;
 		public Transform transform => collider?.transform;
 	}
 
 	public class ControllerColliderHit {
-		public CharacterController controller;
 		public Collider collider;
-		public Vector3 point, normal, moveDirection;
-		public float moveLength;
+		public Vector3 point;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 	}
@@ -84,11 +80,10 @@ namespace UnityEngine {
 				flags |= f;
 				if (motion[a] == 0) continue;
 				hit.Box(out var hl, out var hh);
-				Vector3 n = Vector3.zero, p = (lo + hi) / 2;
-				n[a] = motion[a] > 0 ? -1 : 1;
+				Vector3 p = (lo + hi) / 2;
 				p[a] = motion[a] > 0 ? hi[a] : lo[a];
 				for (int b = 0; b < 3; b++) if (b != a) p[b] = Mathf.Clamp(p[b], hl[b], hh[b]);
-				hits.Add(new ControllerColliderHit { controller = this, collider = hit, point = p, normal = n, moveDirection = motion.normalized, moveLength = motion.magnitude });
+				hits.Add(new ControllerColliderHit { collider = hit, point = p });
 			}
 			transform.position = start + moved;
 			collisionFlags = flags;
@@ -102,7 +97,6 @@ namespace UnityEngine {
 	public class Rigidbody : Component {
 		public Vector3 velocity, angularVelocity;
 		public bool useGravity = true, isKinematic;
-		public float mass = 1;
 		internal Vector3 force, torque, moved;
 		internal Vector3? target;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
@@ -111,8 +105,7 @@ namespace UnityEngine {
 		public void AddTorque (Vector3 t, ForceMode mode = ForceMode.Force) => Add(ref angularVelocity, ref torque, t, mode);
 		void Add (ref Vector3 v, ref Vector3 acc, Vector3 f, ForceMode mode) {
 			if (isKinematic) return;
-			float m = mode == ForceMode.Force || mode == ForceMode.Impulse ? mass : 1;
-			if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange) v += f / m; else acc += f / m;
+			if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange) v += f; else acc += f;
 		}
 	}
 
@@ -127,7 +120,7 @@ namespace UnityEngine {
 		// the solid colliders outside the controller's own object and children
 		internal static List<Collider> Solid (Collider self) => Live.Where(c => !c.isTrigger && !Under(c.transform, self.transform)).ToList();
 		static bool Under (Transform t, Transform top) { for (; t != null; t = t.parent) if (t == top) return true; return false; }
-		static bool Mask (Collider c, int mask, QueryTriggerInteraction q) => (mask & 1 << c.gameObject.layer) != 0 && (!c.isTrigger || q == QueryTriggerInteraction.Collide);
+		static bool Mask (Collider c, int mask) => (mask & 1 << c.gameObject.layer) != 0 && !c.isTrigger;
 		// overlap (beyond Eps) on the two axes other than a
 		internal static bool Across (Vector3 lo, Vector3 hi, Vector3 ol, Vector3 oh, int a) {
 			for (int b = 0; b < 3; b++) if (b != a && (lo[b] >= oh[b] - Eps || hi[b] <= ol[b] + Eps)) return false;
@@ -135,14 +128,14 @@ namespace UnityEngine {
 		}
 
 		// entry distance of a ray into a box; t < 0 when the origin is inside
-		static bool Slab (Vector3 o, Vector3 d, Vector3 lo, Vector3 hi, out float t, out int axis) {
+		static bool Slab (Vector3 o, Vector3 d, Vector3 lo, Vector3 hi, out float t) {
 			float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity;
-			t = 0; axis = 1;
+			t = 0;
 			for (int a = 0; a < 3; a++) {
 				if (Math.Abs(d[a]) < 1e-9f) { if (o[a] < lo[a] || o[a] > hi[a]) return false; continue; }
 				float n = (lo[a] - o[a]) / d[a], f = (hi[a] - o[a]) / d[a];
 				if (n > f) (n, f) = (f, n);
-				if (n > t0) { t0 = n; axis = a; }
+				if (n > t0) t0 = n;
 				t1 = Math.Min(t1, f);
 			}
 			t = t0;
@@ -150,37 +143,29 @@ namespace UnityEngine {
 		}
 
 		// nearest hit; colliders that hold the origin are not hit, as in Unity
-		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) {
+		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5) {
 			hitInfo = default;
 			Vector3 d = direction.normalized;
 			if (d == Vector3.zero) return false;
 			float best = maxDistance;
-			foreach (var c in Live.Where(c => Mask(c, layerMask, q)).ToList()) {
+			foreach (var c in Live.Where(c => Mask(c, layerMask)).ToList()) {
 				c.Box(out var lo, out var hi);
-				if (!Slab(origin, d, lo, hi, out float t, out int a) || t < 0 || t > best) continue;
+				if (!Slab(origin, d, lo, hi, out float t) || t < 0 || t > best) continue;
 				best = t;
-				Vector3 n = Vector3.zero;
-				n[a] = d[a] > 0 ? -1 : 1;
-				hitInfo = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
+				hitInfo = new RaycastHit { point = origin + d * t, collider = c };
 			}
 			return hitInfo.collider != null;
 		}
 		public static bool Raycast (Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -5) => Raycast(origin, direction, out _, maxDistance, layerMask);
 		public static bool Linecast (Vector3 start, Vector3 end, int layerMask = -5) => Raycast(start, end - start, out _, (end - start).magnitude, layerMask);
 
-		// every collider the sphere touches on its way; with distance 0, the ones it overlaps where it is
-		public static RaycastHit[] SphereCastAll (Vector3 origin, float radius, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -5, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) {
+		// the colliders the sphere overlaps where it is (no sweep: the game casts with distance 0)
+		public static RaycastHit[] SphereCastAll (Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask) {
 			var r = new List<RaycastHit>();
-			Vector3 d = direction.normalized;
-			foreach (var c in Live.Where(c => Mask(c, layerMask, q)).ToList()) {
+			foreach (var c in Live.Where(c => Mask(c, layerMask)).ToList()) {
 				c.Box(out var lo, out var hi);
 				Vector3 p = new Vector3(Mathf.Clamp(origin.x, lo.x, hi.x), Mathf.Clamp(origin.y, lo.y, hi.y), Mathf.Clamp(origin.z, lo.z, hi.z));
-				if ((p - origin).magnitude <= radius) r.Add(new RaycastHit { point = p, normal = -d, collider = c });
-				else if (maxDistance > 0 && d != Vector3.zero && Slab(origin, d, lo - Vector3.one * radius, hi + Vector3.one * radius, out float t, out int a) && t >= 0 && t <= maxDistance) {
-					Vector3 n = Vector3.zero;
-					n[a] = d[a] > 0 ? -1 : 1;
-					r.Add(new RaycastHit { point = origin + d * t - n * radius, normal = n, distance = t, collider = c });
-				}
+				if ((p - origin).magnitude <= radius) r.Add(new RaycastHit { point = p, collider = c });
 			}
 			return r.ToArray();
 		}
@@ -214,7 +199,7 @@ namespace UnityEngine {
 					if (o == m || body != null && o.GetComponentInParent<Rigidbody>() == body) continue;
 					if (!m.isTrigger && !o.isTrigger && body == null) continue;   // a CharacterController only meets triggers
 					o.Box(out var ol, out var oh);
-					if (Slab(c, shift, ol - e, oh + e, out float t, out _) && t <= 1) now.Add(m.id < o.id ? (m, o) : (o, m));
+					if (Slab(c, shift, ol - e, oh + e, out float t) && t <= 1) now.Add(m.id < o.id ? (m, o) : (o, m));
 				}
 			}
 			foreach (var p in now.Where(p => !touching.Contains(p)).ToList()) {

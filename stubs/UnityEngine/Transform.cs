@@ -2,8 +2,6 @@
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public enum Space { World, Self }
-
 	public class Transform : Component {
 		internal Transform up_;
 		internal List<Transform> children = new List<Transform>();
@@ -57,11 +55,8 @@ namespace UnityEngine {
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 
-		public void Rotate (Vector3 eulers, Space relativeTo = Space.Self) {
-			if (relativeTo == Space.Self) lr = lr * Quaternion.Euler(eulers);
-			else rotation = Quaternion.Euler(eulers) * rotation;
-		}
-		public void Rotate (float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
+		public void Rotate (Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
+		public void Rotate (float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
 		public Vector3 TransformPoint (Vector3 p) {
 			p = lp + lr * Vector3.Scale(ls, p);
