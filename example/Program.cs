@@ -153,7 +153,7 @@ public static class Commands
 			PhotonView target = Values.PlayerLocal.GetComponent<PhotonView>();
 			PlayerValues values = PlayerSync.current.GetPlayerValues(PhotonNetwork.player);
 			int damage = int.Parse(_args[2]);
-			PhotonRemote.RPC(attacker, target, "SL", attacker, -damage, Player(attacker).transform.position);
+			PhotonRemote.RPC(target, "SL", attacker, -damage, Player(attacker).transform.position);
 			Sync(PhotonNetwork.player, Syncer.healthIndex, Mathf.Clamp(values.values[Syncer.healthIndex] - damage, 0, values.values[Syncer.healthMaxIndex]));
 			return "";
 		}
@@ -162,7 +162,7 @@ public static class Commands
 
 	static void Sync (PhotonPlayer _player, int _index, int _value)
 	{
-		PhotonRemote.RPC(_player, PlayerSync.current.photonView, "SV", _player, (byte)_index, _value);
+		PhotonRemote.RPC(PlayerSync.current.photonView, "SV", _player, (byte)_index, _value);
 	}
 
 	// another player in the local room by nick: one that joined, or one of a hosted room's (Player1, Player2, ...)

@@ -55,8 +55,8 @@ public static class PhotonRemote {
 	// that player's next update of the view, read by its observers at the next serialize tick
 	public static void Serialize (PhotonView view, params object[] values) => view.pending = values;
 
-	// that player calls an RPC: it runs here at once
-	public static void RPC (PhotonPlayer sender, PhotonView view, string method, params object[] args) => view.Execute(method, args);
+	// another player's RPC on the view: it runs here at once
+	public static void RPC (PhotonView view, string method, params object[] args) => view.Execute(method, args);
 
 	// for tests: disconnected, no rooms, players, callbacks, records or view ids
 	public static void Reset () {
