@@ -112,7 +112,14 @@ public static class MapScene
 		waiting.transitionSpeed = waiting.resultTransitionSpeed = 5;
 		waiting.button_spawn.onClick.AddListener(spawner.TrySpawn);
 		Common.Label("Text", waiting.button_spawn.transform, "Spawn");
-		Into(world.GetComponent<UIDeathInfo>(), screens.deathInfo.transform).transitionSpeed = 5;
+		// Each fill mask covers what it shows; the result and the death info start empty until the game shows them
+		waiting.button_spawn.transform.SetParent(waiting.mask_waitingui.transform, false);
+		waiting.text_result.transform.SetParent(waiting.mask_resultui.transform, false);
+		waiting.mask_resultui.fillAmount = 0;
+		UIDeathInfo death = world.GetComponent<UIDeathInfo>();
+		death.mask_deathInfo = Wire.Make<Image>("mask_deathInfo", screens.deathInfo.transform);
+		death.mask_deathInfo.fillAmount = 0;
+		Into(death, death.mask_deathInfo.transform).transitionSpeed = 5;
 
 		Common.Build(Wire.Make("UI", null).transform);
 	}

@@ -214,6 +214,8 @@ public static class Commands
 		for (; _t != null; _t = _t.parent) {
 			CanvasGroup group = _t.GetComponent<CanvasGroup>();
 			if (group != null && group.alpha < 0.5f) return false;
+			Image mask = _t.GetComponent<Image>();
+			if (mask != null && mask.fillAmount < 0.01f) return false; // a fill mask emptied shows nothing
 		}
 		return true;
 	}

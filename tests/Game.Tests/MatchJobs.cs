@@ -76,6 +76,7 @@ public class MatchJobs : GameTest
 		Assert.StartsWith("weapon_pharah", customization.currentWeapon.name);
 		Assert.StartsWith("body_single", customization.currentBody.name);
 		Assert.Contains("text_health_max: 100", Show("UIController"));
+		Assert.DoesNotContain("Spawn", Show()); // the waiting mask emptied
 	}
 
 	[Fact]

@@ -242,10 +242,11 @@ public class MenuJobs : GameTest
 	[Fact]
 	public void SettingsChangeWithinTheirBoundsAndAreKeptAndShown ()
 	{
-		Do("call MenuScreensController.OpenSettings", "call Settings.SetSensitivity 8", "call Settings.SetAimAssist 5", "wait 1");
+		Do("call MenuScreensController.OpenSettings", "call SettingsUIController.ShowSubMenu Controls", "call Settings.SetSensitivity 8", "wait 1");
 		Assert.Contains("Sensitivity: 8", Show("Settings"));
+		Do("call SettingsUIController.ShowSubMenu Gameplay", "call Settings.SetAimAssist 5", "wait 1");
 		Assert.Contains("AimAssist: 100%", Show("Settings"));
-		Do("call Settings.ChangeTexture 1", "call Settings.ChangeTexture 1", "call Settings.ChangeAnisotropicFiltering -2", "call Settings.SetJoystickSize 1.25", "call Settings.ChangeJoystickStatic 1", "wait 1");
+		Do("call SettingsUIController.ShowSubMenu Video", "call Settings.ChangeTexture 1", "call Settings.ChangeTexture 1", "call Settings.ChangeAnisotropicFiltering -2", "call Settings.SetJoystickSize 1.25", "call Settings.ChangeJoystickStatic 1", "wait 1");
 		Assert.Contains("Textures: Ultra", Show("Settings"));
 		Assert.Contains("AnisotropicFiltering: Off", Show("Settings"));
 		Start(dataPath);
