@@ -46,10 +46,10 @@ public static class MapScene
 
 		// Its screens, one CanvasGroup each
 		GameObject ui = Wire.Make("MatchUI", controller.transform, typeof(UIPerks), typeof(UIMatchSummary));
-		// UIScreensController goes after UIPerks (which requires it), so UIPerks starts first and fills the lists that
+		// UIPerks stands above UIScreensController (which it requires), so UIPerks starts first and fills the lists that
 		// ShowPerkScreen, called from UIScreensController's Start, uses
-		Object.DestroyImmediate(ui.GetComponent<UIScreensController>());
-		UIScreensController screens = ui.AddComponent<UIScreensController>();
+		Host.MoveUp(ui.GetComponent<UIPerks>());
+		UIScreensController screens = ui.GetComponent<UIScreensController>();
 		screens.flashSpeed = 10;
 		screens.background = Group("Background", ui);
 		screens.perks = Group("Perks", ui);

@@ -46,6 +46,16 @@ namespace UnityEngine {
 			} finally { assetMode = was; defer--; }
 		}
 
+		// the editor's Move Up on a component: a scene keeps its components in the order set there, also above one they require
+		public static void MoveUp (Component c) {
+			var list = c.gameObject.components;
+			int i = list.IndexOf(c);
+			Component above = list[i - 1];
+			list[i - 1] = c;
+			list[i] = above;
+			if (c is MonoBehaviour b && above is MonoBehaviour a) { behaviours.Remove(b); behaviours.Insert(behaviours.IndexOf(a), b); }
+		}
+
 		internal static void LoadScene (int index) {
 			if (!scenes.ContainsKey(index)) { Debug.LogError("Scene with build index " + index + " couldn't be loaded: not registered."); return; }
 			pendingScene = index;
