@@ -179,7 +179,7 @@ public static class Prefabs
 			wc.isSelfPowered = !grenade;
 			wc.affectedByGravity = grenade;
 			wc.selfPoweredVelocity = 30;
-			wc.launcherPoweredVelocity = 1200; // an impulse over one frame: about 20 m/s
+			wc.launcherPoweredVelocity = 20; // an impulse: 20 m/s
 		} else {
 			wc.clipSize = w.clipsizeStat;
 			wc.fireRate = w.firerateStat * 10;

@@ -63,7 +63,7 @@ public class PlayerMotor : MonoBehaviour {
 	
 	public void HitHead () {
 		
-		gravity = new Vector3(0, 10f, 0);
+		gravity.y = 0;
 		
 	}
 	

@@ -27,7 +27,7 @@ public class PlayerThruster : Photon.MonoBehaviour {
 		Vector3 relativeVelocity = t.InverseTransformDirection(velocity);
 		relativeVelocity = new Vector3(Mathf.Clamp(relativeVelocity.x, -maxRelativeVelocity, maxRelativeVelocity), 0, Mathf.Clamp(relativeVelocity.z, -maxRelativeVelocity, maxRelativeVelocity));
 		
-		Quaternion newRotation = Quaternion.Euler(new Vector3(relativeVelocity.z, thruster.localRotation.y, -relativeVelocity.x) * tiltAngle);
+		Quaternion newRotation = Quaternion.Euler(relativeVelocity.z * tiltAngle, thruster.localEulerAngles.y, -relativeVelocity.x * tiltAngle);
 
 		thruster.localRotation = Quaternion.Slerp(thruster.localRotation, newRotation, Time.deltaTime * smoothSpeed);
 

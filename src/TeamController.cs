@@ -27,6 +27,10 @@ public class TeamController : Photon.MonoBehaviour
 
 	private void OnMasterClientSwitched()
 	{
+		//Only the new master client checks the teams
+		if (PhotonNetwork.isMasterClient == false)
+			return;
+
 		//Check team validity when masterclient switches
 		CheckTeamValidity();
 	}

@@ -117,6 +117,7 @@ public static class PhotonNetwork {
 		if (!InLobby("JoinRoom")) return false;
 		Room r = rooms.Find(x => x.Name == roomName);
 		if (r != null && !r.Full) Enter(r);
+		else Fail("OnPhotonJoinRoomFailed", r == null ? (short)32758 : (short)32765, r == null ? "Game does not exist" : "Game full");
 		return true;
 	}
 

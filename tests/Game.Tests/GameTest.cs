@@ -29,6 +29,7 @@ public abstract class GameTest : IDisposable
 	protected void Start (string _path)
 	{
 		Host.Reset();
+		Host.FrameStep = 1 / 60f;
 		PhotonRemote.Reset();
 		SIS.Billing.AnswersPaid = false;
 		Inputs.Fire = Inputs.Jump = Inputs.Reload = false;

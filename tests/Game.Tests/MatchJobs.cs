@@ -60,6 +60,7 @@ public class MatchJobs : GameTest
 		Do("remote room Tokyo 0 2", "wait 1", "call MenuNetworkController.JoinFreeForAll", "wait 3");
 		Assert.False(PhotonNetwork.isMasterClient);
 		Assert.Null(PhotonNetwork.player.CustomProperties[List.nw_player_key_team]);
+		Do("call UIPerks.Ready", "remote spawn Player1 0 0 0", "wait 4"); // its indicator shows while this player has no team
 		Do("remote leave Player1", "wait 1");
 		Assert.True(PhotonNetwork.isMasterClient);
 		Assert.NotNull(PhotonNetwork.player.CustomProperties[List.nw_player_key_team]);
@@ -103,6 +104,13 @@ public class MatchJobs : GameTest
 		Assert.True(me.position.y > 1f);
 		Do("wait 2");
 		Assert.InRange(me.position.y, -0.01f, 0.01f);
+		GameObject ceiling = new GameObject("Ceiling"); // hit with the head, the jump ends
+		ceiling.AddComponent<BoxCollider>();
+		ceiling.transform.position = me.position + new Vector3(0, 3.5f, 0);
+		ceiling.transform.localScale = new Vector3(10, 1, 10);
+		Do("input Jump true", "wait 0.1", "input Jump false", "wait 0.7");
+		Assert.InRange(me.position.y, -0.01f, 0.01f);
+		Object.Destroy(ceiling);
 
 		float yaw = me.eulerAngles.y;
 		Do("input MouseX 1", "wait 0.2");
@@ -125,6 +133,17 @@ public class MatchJobs : GameTest
 		Assert.True(Values.ReloadPercentage > 0);
 		Do("wait 3");
 		Assert.Equal(Values.ClipSize, Values.ClipCurrent);
+		Do("input MouseY 1", "wait 1", "input MouseY 0", "input Fire true", "wait 0.1", "input Fire false"); // at the open sky
+		Assert.Contains(Get<Pool>().GetComponentsInChildren<ProjectileSetup>(), p => p.name.StartsWith("rocket"));
+
+		// A grenade leaves the launcher as fast at any frame rate
+		Prefs.SetString(LoadoutList.weapon_equipped_key, "weapon_jrm79");
+		Start(dataPath);
+		Spawn();
+		Host.FrameStep = 1 / 30f;
+		Do("input Fire true", "wait 0.03", "input Fire false");
+		Rigidbody grenade = Get<Pool>().GetComponentsInChildren<Rigidbody>().First(r => r.name.StartsWith("grenade"));
+		Assert.InRange(grenade.velocity.magnitude, 19.5f, 20.5f);
 	}
 
 	[Fact]
@@ -221,6 +240,8 @@ public class MatchJobs : GameTest
 		float x = Get<UIPauseMenu>().menu.localPosition.x;
 		Do("call UIPauseMenu.ToggleOpen", "wait 1");
 		Assert.NotEqual(x, Get<UIPauseMenu>().menu.localPosition.x, 0);
+		Do("call UIScreensController.OpenStore", "call StoreScreenController.CloseStore", "wait 0.5"); // over the match
+		Assert.True(Get<UIScreensController>().playerInfo.gameObject.activeSelf);
 	}
 
 	[Fact]

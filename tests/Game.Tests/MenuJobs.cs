@@ -1,6 +1,9 @@
 using System.IO;
 using System.Linq;
 using System.Threading;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
 using SIS;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -112,6 +115,13 @@ public class MenuJobs : GameTest
 		Assert.Equal(500, Funds(LoadoutList.currency_coins_name));
 		Assert.True(DBManager.isPurchased("weapon_m202dual"));
 		Assert.Equal("Bob", Prefs.GetString(LoadoutList.player_name_key));
+
+		// Each later save adds a minute to the played time that the longest-playtime resolution compares
+		for (int i = 0; i < 61; i++) Do("call CloudSaver.SaveGame", "wait 0.05");
+		System.TimeSpan played = System.TimeSpan.Zero;
+		PlayGamesPlatform.Instance.SavedGame.OpenWithAutomaticConflictResolution("RAGSavedGame", DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, (s, g) => played = g.TotalTimePlayed);
+		Do("wait 0.05");
+		Assert.True(played.TotalMinutes > 61);
 	}
 
 	[Fact]
@@ -142,6 +152,8 @@ public class MenuJobs : GameTest
 		ServerBrowserObject[] servers = Object.FindObjectsOfType<ServerBrowserObject>();
 		Assert.Equal(new[] { true, false }, servers.Select(s => s.serverButton.interactable));
 		Assert.Equal(Get<ServerBrowserController>().japanIcon, servers[0].mapIcon.sprite);
+		Do("call MenuNetworkController.JoinSpecificRoom Cairo", "wait 1"); // full
+		Assert.DoesNotContain("Loading...", Show());
 		Do("call ServerBrowserObject#0.JoinRoom", "wait 2");
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 	}

@@ -78,6 +78,8 @@ public class Rules : GameTest
 		Assert.Equal(4, (int)score.score_enemytop);
 		Assert.Equal(mine, PhotonNetwork.room.CustomProperties[List.nw_room_key_winningteam]);
 		Assert.Equal(List.game_status_running, PhotonNetwork.room.CustomProperties[List.nw_room_key_game_status]);
+		PlayerSync.current.SyncValue(players[2], (byte)Syncer.killsIndex, 5); // a draw: no team wins
+		Assert.Equal(0, PhotonNetwork.room.CustomProperties[List.nw_room_key_winningteam]);
 	}
 
 	[Fact]

@@ -165,7 +165,7 @@ public class CloudSaver : MonoBehaviour
 	{
 		if (userSignedIn) {
 			if (_game != null) {
-				SavedGameMetadataUpdate _updatedMetadata = new SavedGameMetadataUpdate.Builder().WithUpdatedPlayedTime(TimeSpan.FromMinutes(_game.TotalTimePlayed.Minutes + 1)).WithUpdatedDescription("Saved at: " + DateTime.Now).Build();
+				SavedGameMetadataUpdate _updatedMetadata = new SavedGameMetadataUpdate.Builder().WithUpdatedPlayedTime(TimeSpan.FromMinutes(_game.TotalTimePlayed.TotalMinutes + 1)).WithUpdatedDescription("Saved at: " + DateTime.Now).Build();
 				ISavedGameClient _savedGameClient = PlayGamesPlatform.Instance.SavedGame;
 				_savedGameClient.CommitUpdate(_game, _updatedMetadata, _savedData, _callback);
 			}
@@ -177,15 +177,11 @@ public class CloudSaver : MonoBehaviour
 	public void SaveGame ()
 	{
 		if (userSignedIn) {
+			// A session's first save only opens the game, so a reinstall's empty data can't overwrite the cloud before Sync from cloud
+			bool _gameWasOpen = currentGame != null;
 			Action<SavedGameRequestStatus, ISavedGameMetadata> _gameUpdateCallback = (SavedGameRequestStatus _status, ISavedGameMetadata _game) => {
 			};
 			Action<SavedGameRequestStatus, byte[]> _readBinaryCallback = (SavedGameRequestStatus _status, byte[] _data) => {
-			};
-			Action<SavedGameRequestStatus, ISavedGameMetadata> _gameOpenCallback = (SavedGameRequestStatus _status, ISavedGameMetadata _game) => {
-				if (_status == SavedGameRequestStatus.Success) {
-					currentGame = _game;
-					PlayGamesPlatform.Instance.SavedGame.ReadBinaryData(_game, _readBinaryCallback);
-				}
 			};
 
 			SaveData _saveGameData = new SaveData { 
@@ -195,8 +191,16 @@ public class CloudSaver : MonoBehaviour
 				gems = SIS.DBManager.GetFunds(LoadoutList.currency_gems_name),
 				items = SIS.DBManager.GetAllPurchased().ToArray()
 			};
+			Action<SavedGameRequestStatus, ISavedGameMetadata> _gameOpenCallback = (SavedGameRequestStatus _status, ISavedGameMetadata _game) => {
+				if (_status == SavedGameRequestStatus.Success) {
+					currentGame = _game;
+					PlayGamesPlatform.Instance.SavedGame.ReadBinaryData(_game, _readBinaryCallback);
+					if (_gameWasOpen) {
+						WriteSaveGame(_game, SaveData.ToBytes(_saveGameData), _gameUpdateCallback);
+					}
+				}
+			};
 			ReadSaveGame(saveGameName, _gameOpenCallback);
-			WriteSaveGame(currentGame, SaveData.ToBytes(_saveGameData), _gameUpdateCallback);
 		}
 	}
   

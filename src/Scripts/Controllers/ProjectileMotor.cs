@@ -37,7 +37,7 @@ public class ProjectileMotor : MonoBehaviour {
 
 	protected void PerformInitialProjectileMovement () {
 		if (!isSelfPowered) {
-			rb.AddForce(t.forward * launcherPoweredVelocity * Time.deltaTime, ForceMode.Impulse);
+			rb.AddForce(t.forward * launcherPoweredVelocity, ForceMode.Impulse);
 		}
 	}
 

@@ -17,7 +17,7 @@ public class WeaponAnimations : MonoBehaviour {
 	private void Update () {
 		if (Time.time < spinUntil || !spinOnlyWhenFired) {
 			for (int i = 0; i < animateRotationObjects.Length; i++) {
-				animateRotationObjects[i].Rotate(animateRotationAmount[i]);
+				animateRotationObjects[i].Rotate(animateRotationAmount[i] * Time.deltaTime);
 			}
 		}
 	}

@@ -225,6 +225,10 @@ public class WeaponController : Photon.MonoBehaviour {
 				var aimTowards = trajectoryHit.point - muzzlePosition[_muzzlePosIndex].position;
 				Quaternion aimRotation = Quaternion.LookRotation(aimTowards);
 				photonView.RPC("FP", PhotonTargets.All, _muzzlePosIndex, aimRotation, photonView.owner);
+			} else {
+				// Nothing within reach: aim at the point that far along the crosshair
+				var aimTowards = t.position + t.forward * trajectoryDist - muzzlePosition[_muzzlePosIndex].position;
+				photonView.RPC("FP", PhotonTargets.All, _muzzlePosIndex, Quaternion.LookRotation(aimTowards), photonView.owner);
 			}
 
 		} else if (weaponType == WeaponType.hitscan) {

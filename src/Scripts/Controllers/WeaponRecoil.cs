@@ -19,6 +19,7 @@ public class WeaponRecoil : MonoBehaviour {
 	protected void Start () {
 		t = transform;
 		originalPos = t.localPosition;
+		currentRecoilZPos = originalPos.z;
 	}
 
 

@@ -49,6 +49,8 @@ public class UIMovementEffects : MonoBehaviour
     protected void Start ()
     {
         originalPos = hudMove.localPosition;
+        currentXPos = originalPos.x;
+        currentYPos = originalPos.y;
     }
 	
 	// Update is called once per frame

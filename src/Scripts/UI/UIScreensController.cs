@@ -248,6 +248,8 @@ public class UIScreensController : MonoBehaviour
                 background.alpha = 0;
                 EnableCanvasGroup(waiting);
                 EnableCanvasGroup(gameInfo);
+                EnableCanvasGroup(playerInfo);
+                EnableCanvasGroup(deathInfo);
             }
         }
         else

@@ -125,6 +125,11 @@ public class ScoreController : MonoBehaviour
                 tempWinningScore = killsPerTeam[i];
                 tempWinningTeam = i;
             }
+            else if (killsPerTeam[i] == tempWinningScore)
+            {
+                // a draw: no team (0) wins
+                tempWinningTeam = 0;
+            }
         }
 
         ExitGames.Client.Photon.Hashtable winningTeamData = new ExitGames.Client.Photon.Hashtable

@@ -122,12 +122,12 @@ public class SpawnController : Photon.MonoBehaviour
     [Beebyte.Obfuscator.SkipRename]
     protected void SlowMoEnded()
     {
-        DestroyPlayer();
-
         if (player != null)
         {
             player.GetComponent<PlayerSetup>().GameEnded();
         }
+
+        DestroyPlayer();
     }
 
     protected Transform GetSpawnPoint()

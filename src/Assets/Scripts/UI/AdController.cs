@@ -10,7 +10,7 @@ public class AdController : MonoBehaviour
 	void IsRewardedAvailable()
 	{
 		string lastWatchedDate = Prefs.GetString (LoadoutList.rewarded_last_date_key);
-		string todayDate = System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString();
+		string todayDate = System.DateTime.Now.ToString("yyyyMMdd");
 
 		if (lastWatchedDate != todayDate) 
 		{
@@ -47,9 +47,7 @@ public class AdController : MonoBehaviour
 			GameMessage.current.AddMsgToQueue ("Gems were added to your balance!", GameMessage.current.standardShowTime);
 			Prefs.SetInt (LoadoutList.rewarded_watched_today_key, Prefs.GetInt(LoadoutList.rewarded_watched_today_key) + 1);
 			Prefs.SetString (LoadoutList.rewarded_last_date_key, 
-				System.DateTime.Now.Year.ToString() + 
-				System.DateTime.Now.Month.ToString() + 
-				System.DateTime.Now.Day.ToString());
+				System.DateTime.Now.ToString("yyyyMMdd"));
 		}
 
 		IsRewardedAvailable ();

@@ -77,6 +77,7 @@ public class MenuNetworkController : Photon.MonoBehaviour
         inProgress = true;
 
         // Set the desired values to be compared to when OnPhotonRandomJoinFailed() is called
+        desiredGameModeIndex = List.freeforall_index;
         desiredMapIndex = _desiredMap;
 
         Hashtable filter = new Hashtable { { List.nw_room_key_map, _desiredMap } };
@@ -107,6 +108,13 @@ public class MenuNetworkController : Photon.MonoBehaviour
 
             inProgress = false;
         }
+    }
+
+    void OnPhotonJoinRoomFailed()
+    {
+        inProgress = false;
+
+        Loading.current.HideLoading();
     }
 
     void OnPhotonRandomJoinFailed()

@@ -44,7 +44,11 @@ public class PlayerHealth : Photon.MonoBehaviour {
         object health_level;
 
         if (PhotonNetwork.player.CustomProperties.TryGetValue(List.nw_player_key_health_level, out health_level)) {
+            bool fullHealth = hp == maxHp;
             maxHp = (int)maxHpStandard + (int)health_level * List.healtpoints_per_upgrade;
+            if (fullHealth) {
+                hp = maxHp;
+            }
         }
 
         Values.HealthMax = maxHp;
@@ -103,7 +107,7 @@ public class PlayerHealth : Photon.MonoBehaviour {
             PhotonPlayer objectPlayer = _object[0] as PhotonPlayer;
             Hashtable playerProperties = _object[1] as Hashtable;
             ObscuredInt currentHp = (int)playerProperties[List.nw_player_key_hp];
-            ObscuredInt currentMaxHp = (int)playerProperties[List.nw_player_key_hp];
+            ObscuredInt currentMaxHp = (int)playerProperties[List.nw_player_key_hp_max];
 
             if (currentHp < hp) {
                 bool securityCheck = false;

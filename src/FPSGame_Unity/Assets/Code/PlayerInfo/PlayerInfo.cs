@@ -124,7 +124,7 @@ public class PlayerInfo : MonoBehaviour
                         playerInfoTransform.localScale = new Vector3(scaleToUse, scaleToUse, scaleToUse);
 
                         // Should we make it friendly or enemy colored?
-                        if ((int)otherPlayerTeam == playerList[i].playerTeam)
+                        if (otherPlayerTeam != null && (int)otherPlayerTeam == playerList[i].playerTeam)
                         {
                             infoObject.color_touse = ColorPalette.current.color_ui_friendly;
                         }

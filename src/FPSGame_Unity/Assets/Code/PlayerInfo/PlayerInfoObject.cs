@@ -40,7 +40,7 @@ public class PlayerInfoObject : MonoBehaviour
             image_playerhealth.sprite = healthbar;
         }
 
-        if (playerHealth > 0 && playerHealthMax > 0)
+        if (playerHealthMax > 0)
         {
             image_playerhealth.fillAmount = playerHealth / playerHealthMax;
         }

@@ -11,10 +11,10 @@ public class UIEffects : MonoBehaviour
     public static UIEffects current;
 
     protected List<Image> imageFillsShow = new List<Image>();
-    protected float[] imageFillsShowSpeeds = new float[999];
+    protected Dictionary<Image, float> imageFillsShowSpeeds = new Dictionary<Image, float>();
 
     protected List<Image> imageFillsHide = new List<Image>();
-    protected float[] imageFillsHideSpeeds = new float[999];
+    protected Dictionary<Image, float> imageFillsHideSpeeds = new Dictionary<Image, float>();
 
     protected void Awake()
     {
@@ -29,7 +29,7 @@ public class UIEffects : MonoBehaviour
         ContainsImage(_image);
 
         imageFillsShow.Add(_image);
-        imageFillsShowSpeeds[imageFillsShow.IndexOf(_image)] = _speed;
+        imageFillsShowSpeeds[_image] = _speed;
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class UIEffects : MonoBehaviour
         ContainsImage(_image);
 
         imageFillsHide.Add(_image);
-        imageFillsHideSpeeds[imageFillsHide.IndexOf(_image)] = _speed;
+        imageFillsHideSpeeds[_image] = _speed;
     }
 
     protected void ContainsImage(Image _image)
@@ -62,10 +62,11 @@ public class UIEffects : MonoBehaviour
     {
         for (int i = 0; i < imageFillsShow.Count; i++)
         {
-            imageFillsShow[i].fillAmount += Time.deltaTime * imageFillsShowSpeeds[i];
+            imageFillsShow[i].fillAmount += Time.deltaTime * imageFillsShowSpeeds[imageFillsShow[i]];
             if (imageFillsShow[i].fillAmount == 1f)
             {
                 imageFillsShow.RemoveAt(i);
+                i--;
             }
         }
     }
@@ -74,10 +75,11 @@ public class UIEffects : MonoBehaviour
     {
         for (int i = 0; i < imageFillsHide.Count; i++)
         {
-            imageFillsHide[i].fillAmount -= Time.deltaTime * imageFillsHideSpeeds[i];
+            imageFillsHide[i].fillAmount -= Time.deltaTime * imageFillsHideSpeeds[imageFillsHide[i]];
             if (imageFillsHide[i].fillAmount == 0f)
             {
                 imageFillsHide.RemoveAt(i);
+                i--;
             }
         }
     }
