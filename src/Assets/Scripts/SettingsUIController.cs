@@ -74,7 +74,7 @@ public class SettingsUIController : MonoBehaviour
 		} else {
 			alwaysOn.SetActive(true);
 		}
-		lastSubmenu.fillOrigin = 0;
+		lastSubmenu.fillOrigin = (int)Image.OriginHorizontal.Left;
 		lastSubmenu.fillAmount = 1;
 		for (int i = 0; i < submenuMasks.Length; i++) {
 			targetFillAmounts[i] = 0;

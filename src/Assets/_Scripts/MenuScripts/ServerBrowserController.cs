@@ -109,15 +109,15 @@ public class ServerBrowserController : Photon.MonoBehaviour
                 if (rooms[i].CustomProperties.TryGetValue(List.nw_room_key_map, out _mapIndex))
                 {
                     Sprite _spriteToShow;
-                    if ((int)_mapIndex == 1)
+                    if ((int)_mapIndex == List.map_japan_buildIndex)
                     {
                         _spriteToShow = japanIcon;
                     }
-                    else if ((int)_mapIndex == 2)
+                    else if ((int)_mapIndex == List.map_egypt_buildIndex)
                     {
                         _spriteToShow = egyptIcon;
                     }
-                    else if ((int)_mapIndex == 3)
+                    else if ((int)_mapIndex == List.map_mexico_buildIndex)
                     {
                         _spriteToShow = mexicoIcon;
                     }
