@@ -169,7 +169,7 @@ public class PlayerSetup : Photon.MonoBehaviour
 			//Check if Skin Difference available
 			if (thruster.GetComponent<PlayerSkin>() != null)
 			{
-				int _skinIndex = PlayerSync.current.GetPlayerValue(photonView.owner, (byte)Syncer.skinIndex);
+				int _skinIndex = PlayerSync.current.GetPlayerValue(photonView.owner, Syncer.skinIndex);
 
 				thruster.GetComponent<PlayerSkin>().SetSkin(_skinIndex);
 			}

@@ -11,7 +11,7 @@ public class PlayerSkin : Photon.MonoBehaviour {
 
 		if (assignOwnSkin && photonView != null) {
 
-			int _skinIndex = PlayerSync.current.GetPlayerValue (photonView.owner, (byte)Syncer.skinIndex);
+			int _skinIndex = PlayerSync.current.GetPlayerValue (photonView.owner, Syncer.skinIndex);
 
 			SetSkin (_skinIndex);
 		}

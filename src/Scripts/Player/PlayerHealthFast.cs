@@ -76,7 +76,7 @@ public class PlayerHealthFast : Photon.MonoBehaviour {
         }
 
         latestAttacker = _attacker;
-        latestAmount = (int)Mathf.Abs(_amount);
+        latestAmount = Mathf.Abs(_amount);
     }
 
     private void OnSyncerValueChanged(PhotonPlayer _player, byte _index, int _value) {
@@ -89,8 +89,8 @@ public class PlayerHealthFast : Photon.MonoBehaviour {
 
         if (_index == Syncer.healthIndex) {
             PlayerValues playerValues = PlayerSync.current.GetPlayerValues(_player);
-            ObscuredInt currentHp = (int)playerValues.values[Syncer.healthIndex];
-            ObscuredInt currentMaxHp = (int)playerValues.values[Syncer.healthMaxIndex];
+            ObscuredInt currentHp = playerValues.values[Syncer.healthIndex];
+            ObscuredInt currentMaxHp = playerValues.values[Syncer.healthMaxIndex];
 
             if (currentHp < hp || hp <= minHp) {
                 bool securityCheck = false;
@@ -153,32 +153,32 @@ public class PlayerHealthFast : Photon.MonoBehaviour {
         if (PhotonNetwork.player.CustomProperties.TryGetValue(List.nw_player_key_points_level, out points_level)) {
             _score += (int)(_score * 0.01f * ((int)points_level * LoadoutList.upgrade_points_amount_percent));
         }
-        ObscuredInt currentScore = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, (byte)Syncer.scoreIndex);
+        ObscuredInt currentScore = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, Syncer.scoreIndex);
         Syncer.Sync(PhotonNetwork.player, (byte)Syncer.scoreIndex, currentScore + _score);
     }
 
     protected void AddDamageToShooter(int _damage) {
         _damage = Mathf.Abs(_damage);
-        ObscuredInt currentDamage = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, (byte)Syncer.damageIndex);
+        ObscuredInt currentDamage = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, Syncer.damageIndex);
         Syncer.Sync(PhotonNetwork.player, (byte)Syncer.damageIndex, currentDamage + _damage);
     }
 
     protected void AddDeathToPlayer() {
-        ObscuredInt currentDeaths = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, (byte)Syncer.deathsIndex);
+        ObscuredInt currentDeaths = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, Syncer.deathsIndex);
         Syncer.Sync(PhotonNetwork.player, (byte)Syncer.deathsIndex, currentDeaths + 1);
         Syncer.Sync(PhotonNetwork.player, (byte)Syncer.streakCurrentIndex, 0);
     }
 
     protected void AddKillToShooter() {
-        ObscuredInt currentKills = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, (byte)Syncer.killsIndex);
+        ObscuredInt currentKills = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, Syncer.killsIndex);
         Syncer.Sync(PhotonNetwork.player, (byte)Syncer.killsIndex, currentKills + 1);
     }
 
     protected void AddToShooterKillstreak() {
-        ObscuredInt currentKillstreak = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, (byte)Syncer.streakCurrentIndex);
+        ObscuredInt currentKillstreak = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, Syncer.streakCurrentIndex);
         Syncer.Sync(PhotonNetwork.player, (byte)Syncer.streakCurrentIndex, currentKillstreak + 1);
-        if (PlayerSync.current.GetPlayerValue(PhotonNetwork.player, (byte)Syncer.streakCurrentIndex) > PlayerSync.current.GetPlayerValue(PhotonNetwork.player, (byte)Syncer.streakMaxIndex)) {
-            Syncer.Sync(PhotonNetwork.player, (byte)Syncer.streakMaxIndex, PlayerSync.current.GetPlayerValue(PhotonNetwork.player, (byte)Syncer.streakCurrentIndex));
+        if (PlayerSync.current.GetPlayerValue(PhotonNetwork.player, Syncer.streakCurrentIndex) > PlayerSync.current.GetPlayerValue(PhotonNetwork.player, Syncer.streakMaxIndex)) {
+            Syncer.Sync(PhotonNetwork.player, (byte)Syncer.streakMaxIndex, PlayerSync.current.GetPlayerValue(PhotonNetwork.player, Syncer.streakCurrentIndex));
         }
     }
    #endregion

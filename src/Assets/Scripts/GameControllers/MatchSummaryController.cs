@@ -37,11 +37,11 @@ public class MatchSummaryController : Photon.MonoBehaviour
         // calculate my stats
         PlayerValues values = PlayerSync.current.GetPlayerValues(PhotonNetwork.player);
 
-        kills = values.values[(int)Syncer.killsIndex];
-        killstreak = values.values[(int)Syncer.streakMaxIndex];
-        score = values.values[(int)Syncer.scoreIndex];
-        damage = values.values[(int)Syncer.damageIndex];
-        deaths = values.values[(int)Syncer.deathsIndex];
+        kills = values.values[Syncer.killsIndex];
+        killstreak = values.values[Syncer.streakMaxIndex];
+        score = values.values[Syncer.scoreIndex];
+        damage = values.values[Syncer.damageIndex];
+        deaths = values.values[Syncer.deathsIndex];
 
         // calculate percentages for my team
         object myTeamObj;
@@ -90,10 +90,10 @@ public class MatchSummaryController : Photon.MonoBehaviour
             {
                 PlayerValues teamPlayerValues = PlayerSync.current.GetPlayerValues(myTeamPlayers[i]);
 
-                totalTeamKills += teamPlayerValues.values[(int)Syncer.killsIndex];
-                totalTeamScore += teamPlayerValues.values[(int)Syncer.scoreIndex];
-                totalTeamDamage += teamPlayerValues.values[(int)Syncer.damageIndex];
-                totalTeamDeaths += teamPlayerValues.values[(int)Syncer.deathsIndex];
+                totalTeamKills += teamPlayerValues.values[Syncer.killsIndex];
+                totalTeamScore += teamPlayerValues.values[Syncer.scoreIndex];
+                totalTeamDamage += teamPlayerValues.values[Syncer.damageIndex];
+                totalTeamDeaths += teamPlayerValues.values[Syncer.deathsIndex];
             }
 
             float kpercent = (float)kills / (float)totalTeamKills;

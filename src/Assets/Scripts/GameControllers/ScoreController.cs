@@ -80,7 +80,7 @@ public class ScoreController : MonoBehaviour
                     continue;
                 }
 
-                int tempKills = PlayerSync.current.GetPlayerValue(player, (byte)Syncer.killsIndex);
+                int tempKills = PlayerSync.current.GetPlayerValue(player, Syncer.killsIndex);
 
                 killsPerTeam[team] += tempKills;
             }
@@ -173,7 +173,7 @@ public class ScoreController : MonoBehaviour
 
     protected void OnPlayerSyncedValue(PhotonPlayer _player, byte _index, int _value)
     {
-        if (_index == (byte)Syncer.killsIndex)
+        if (_index == Syncer.killsIndex)
         {
             CalculateScore();
 

@@ -54,7 +54,7 @@ public class ServerBrowserController : Photon.MonoBehaviour
         while (activeBrowserObjects.Count < rooms.Length)
         {
             // Instantiate
-            GameObject _button = (GameObject)Instantiate(browserObjectOriginal);
+            GameObject _button = Instantiate(browserObjectOriginal);
 
             activeBrowserObjects.Add(_button);
             _button.transform.SetParent(browserObjectParent);

@@ -87,7 +87,7 @@ public class UIController : Photon.MonoBehaviour // This means we can access the
 
     private void OnPlayerSyncedValue(PhotonPlayer _player, byte _index, int _value)
     {
-        if (_index == (byte)Syncer.healthMaxIndex)
+        if (_index == Syncer.healthMaxIndex)
         {
             UpdateHealthBar();
         }
@@ -96,7 +96,7 @@ public class UIController : Photon.MonoBehaviour // This means we can access the
     protected void UpdateHealthBar()
     {
         // Get the max health
-        int maxHealth = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, (byte)Syncer.healthMaxIndex);
+        int maxHealth = PlayerSync.current.GetPlayerValue(PhotonNetwork.player, Syncer.healthMaxIndex);
 
         // Get the right healthbar
         Sprite healthbar = GetUI.current.Healthbar(maxHealth);

@@ -60,11 +60,11 @@ public class UIDeathInfo : MonoBehaviour
         text_killer.text = _killer.NickName;
 
         PlayerValues playerVals = PlayerSync.current.GetPlayerValues(_killer);
-        int health = playerVals.values[(int)(byte)Syncer.healthIndex];
-        int healthMax = playerVals.values[(int)(byte)Syncer.healthMaxIndex];
-        int score = playerVals.values[(int)(byte)Syncer.scoreIndex];
-        int kills = playerVals.values[(int)(byte)Syncer.killsIndex];
-        int weaponID = playerVals.values[(int)(byte)Syncer.weaponIndex];
+        int health = playerVals.values[Syncer.healthIndex];
+        int healthMax = playerVals.values[Syncer.healthMaxIndex];
+        int score = playerVals.values[Syncer.scoreIndex];
+        int kills = playerVals.values[Syncer.killsIndex];
+        int weaponID = playerVals.values[Syncer.weaponIndex];
 
         // Count the kill on us in the enemy's kills shown here
         if (_killer != PhotonNetwork.player)
@@ -84,8 +84,8 @@ public class UIDeathInfo : MonoBehaviour
 
         PlayerValues val = PlayerSync.current.GetPlayerValues(PhotonNetwork.player);
 
-        score = val.values[(int)(byte)Syncer.scoreIndex];
-        kills = val.values[(int)(byte)Syncer.killsIndex];
+        score = val.values[Syncer.scoreIndex];
+        kills = val.values[Syncer.killsIndex];
 
         // Your statistics
         text_you_score.text = score.ToString();
