@@ -68,13 +68,10 @@ public class PlayerHealth : Photon.MonoBehaviour {
     }
 
     protected void SyncPlayerHealth(int _hp) {
-        Hashtable syncHP;
-
-        Hashtable hash = new Hashtable() {
+        Hashtable syncHP = new Hashtable() {
             {List.nw_player_key_hp, _hp },
             {List.nw_player_key_hp_max, (int)maxHp }
         };
-        syncHP = hash;
 
         photonView.owner.SetCustomProperties(syncHP);
     }
@@ -169,11 +166,9 @@ public class PlayerHealth : Photon.MonoBehaviour {
 
             ObscuredInt newScore = (int)currentScore + _score;
 
-            Hashtable scoreProp;
-            Hashtable hash = new Hashtable() {
+            Hashtable scoreProp = new Hashtable() {
             { List.nw_player_key_score, (int)newScore }
             };
-            scoreProp = hash;
 
             PhotonNetwork.player.SetCustomProperties(scoreProp);
         }
@@ -185,11 +180,9 @@ public class PlayerHealth : Photon.MonoBehaviour {
         if (PhotonNetwork.player.CustomProperties.TryGetValue(List.nw_player_key_dmg, out currentDmg)) {
             ObscuredInt newDmg = (int)currentDmg + _damage;
 
-            Hashtable dmgProp;
-            Hashtable hash = new Hashtable() {
+            Hashtable dmgProp = new Hashtable() {
                 { List.nw_player_key_dmg, (int)newDmg }
             };
-            dmgProp = hash;
 
             PhotonNetwork.player.SetCustomProperties(dmgProp);
         }
@@ -201,12 +194,10 @@ public class PlayerHealth : Photon.MonoBehaviour {
         if (PhotonNetwork.player.CustomProperties.TryGetValue(List.nw_player_key_deaths, out currentDeath)) {
             ObscuredInt newDeath = (int)currentDeath + 1;
 
-            Hashtable deathProp;
-            Hashtable hash = new Hashtable() {
+            Hashtable deathProp = new Hashtable() {
                 { List.nw_player_key_deaths, (int)newDeath },
                 { List.nw_player_key_kill_streak, 0 }
             };
-            deathProp = hash;
 
             PhotonNetwork.player.SetCustomProperties(deathProp);
         }
@@ -216,11 +207,9 @@ public class PlayerHealth : Photon.MonoBehaviour {
         object currentKill;
 
         if (PhotonNetwork.player.CustomProperties.TryGetValue(List.nw_player_key_kills, out currentKill)) {
-            Hashtable killProp;
-            Hashtable hash = new Hashtable() {
+            Hashtable killProp = new Hashtable() {
                 { List.nw_player_key_kills, (int)currentKill + 1 }
             };
-            killProp = hash;
 
             PhotonNetwork.player.SetCustomProperties(killProp);
         }
@@ -238,12 +227,10 @@ public class PlayerHealth : Photon.MonoBehaviour {
                 newMaxStreak = newStreak;
             }
 
-            Hashtable killStreakProp;
-            Hashtable hash = new Hashtable() {
+            Hashtable killStreakProp = new Hashtable() {
                 { List.nw_player_key_kill_streak, (int)newStreak },
                 { List.nw_player_key_kill_streak_max, (int)newMaxStreak }
             };
-            killStreakProp = hash;
 
             PhotonNetwork.player.SetCustomProperties(killStreakProp);
         }
