@@ -178,7 +178,7 @@ public class WorldUIController : Photon.MonoBehaviour
     public void TravelToOverwatch()
     {
         // Hide the killed UI
-        ui_deathinfo.HideKiledUI();
+        ui_deathinfo.HideKilledUI();
         // Show the waiting UI
         ui_waiting.ShowWaitingUI();
     }

@@ -99,9 +99,9 @@ public class MatchSummaryController : Photon.MonoBehaviour
             float kpercent = (float)kills / (float)totalTeamKills;
             float spercent = (float)score / (float)totalTeamScore;
             float dpercent = (float)damage / (float)totalTeamDamage;
-            float dheaths = (float)deaths / (float)totalTeamDeaths;
+            float deathspercent = (float)deaths / (float)totalTeamDeaths;
 
-            uiMatchSummary.UpdateTeamPercentages(kpercent, spercent, dpercent, dheaths);
+            uiMatchSummary.UpdateTeamPercentages(kpercent, spercent, dpercent, deathspercent);
         }
     }
 

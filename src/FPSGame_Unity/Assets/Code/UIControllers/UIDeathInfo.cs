@@ -103,7 +103,7 @@ public class UIDeathInfo : MonoBehaviour
     /// <summary>
     /// Hides the killed UI elements
     /// </summary>
-    public void HideKiledUI()
+    public void HideKilledUI()
     {
         UIEffects.current.ImageFillHide(mask_deathInfo, transitionSpeed);
     }
