@@ -4,7 +4,7 @@ using SIS;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15-26: a match in a map scene
+// A match in a map scene
 public class MatchJobs : GameTest
 {
 	static int Value (PhotonPlayer _player, int _index)

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 1-14: the menu scene
+// The menu scene
 public class MenuJobs : GameTest
 {
 	static int Funds (string _currency)
